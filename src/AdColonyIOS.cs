@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Parameterless callback type with no return value.
+/// </summary>
+public delegate void JumpDelegate();

@@ -1,0 +1,27 @@
+using System;
+
+namespace NatShareU.Docs
+{
+  /// <summary>
+  /// Constructors store nothing; the keys exist only in the attribute metadata.
+  /// </summary>
+  public sealed class DocAttribute : Attribute
+  {
+    public DocAttribute(string descriptionKey) {
+    }
+    public DocAttribute(string summaryKey, string descriptionKey) {
+    }
+  }
+
+  public sealed class CodeAttribute : Attribute
+  {
+    public CodeAttribute(string key) {
+    }
+  }
+
+  public sealed class RefAttribute : Attribute
+  {
+    public RefAttribute(params string[] keys) {
+    }
+  }
+}
