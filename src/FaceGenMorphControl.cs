@@ -553,7 +553,7 @@ public float[] CurrentColorValues;
 	                // any orbit movement is undone as soon as orbit mode ends.
 	                CameraObject.transform.position = new Vector3(EditCamPosition.transform.position.x, EditCamPosition.transform.position.y, EditCamPosition.transform.position.z); 
 	        	
-	        CameraObject.transform.rotation = Quaternion.Euler (EditCamPosition.transform.rotation.x, EditCamPosition.transform.rotation.y,EditCamPosition.transform.rotation.z);
+	        CameraObject.transform.rotation = Quaternion.Euler (EditCamPosition.transform.eulerAngles.x, EditCamPosition.transform.eulerAngles.y,EditCamPosition.transform.eulerAngles.z);
 		    }
 		    }
 	

@@ -103,20 +103,23 @@ public class RandomTalkSound : MonoBehaviour
 			EmoState = "Great";
 		}
 		//Deutsch
-		WelcomeAmount = WelcomeVoice.Length - 1;
-		WelcomeEnglishAmount = WelcomeVoiceEnglish.Length - 1;
+		WelcomeAmount = WelcomeVoice.Length;
+		WelcomeEnglishAmount = WelcomeVoiceEnglish.Length;
 		
-		JokeAmount = JokeVoice.Length - 1;
-		JokeEnglishAmount = JokeVoiceEnglish.Length - 1;
+		JokeAmount = JokeVoice.Length;
+		JokeEnglishAmount = JokeVoiceEnglish.Length;
 		
-		HappyAmount = HappyVoice.Length - 1;
-		HappyEnglishAmount = HappyVoiceEnglish.Length - 1;
+		HappyAmount = HappyVoice.Length;
+		HappyEnglishAmount = HappyVoiceEnglish.Length;
 		
-		NeutralAmount = NeutralVoice.Length - 1;
-		NeutralEnglishAmount = NeutralVoiceEnglish.Length - 1;
+		NeutralAmount = NeutralVoice.Length;
+		NeutralEnglishAmount = NeutralVoiceEnglish.Length;
 		
-		AngryAmount = AngryVoice.Length - 1;
-		AngryEnglishAmount = AngryVoiceEnglish.Length - 1;
+		AngryAmount = AngryVoice.Length;
+		AngryEnglishAmount = AngryVoiceEnglish.Length;
+		
+		SadAmount = SadVoice.Length;
+		SadEnglishAmount = SadVoiceEnglish.Length;
 		
 		
 		
@@ -282,7 +285,7 @@ public class RandomTalkSound : MonoBehaviour
 	public void PlayRandomVoice(string Type)
 	{
 		// Language is read again on each call, so a changed preference applies without a restart.
-		// Only Joke, Happy, Neutral and Angry play anything. A busy source is never interrupted,
+		// Only Joke, Happy, Neutral, Angry and Sad play anything. A busy source is never interrupted,
 		// and stopTalkingScript only goes back to true when a clip starts.
 		stopTalkingScript = false;
 		if (PlayerPrefs.GetString("Language") == "de")
@@ -297,8 +300,8 @@ public class RandomTalkSound : MonoBehaviour
 		{
 			if(Type == "Joke")
 			{
-				// Random.Range with int bounds excludes the upper bound: with 5 clips (amount 4)
-				// indexes 0 to 3 are drawn. With one clip (amount 0) it returns 0.
+				// Random.Range with int bounds excludes the upper bound: with 5 clips (amount 5)
+				// indexes 0 to 4 are drawn. With one clip (amount 1) it returns 0.
 				var myType = Random.Range(0,JokeAmount);
 				if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 				{
@@ -333,6 +336,16 @@ public class RandomTalkSound : MonoBehaviour
 				if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 				{
 					CharacterAudio.GetComponent<AudioSource>().clip = AngryVoice[myType];
+					CharacterAudio.GetComponent<AudioSource>().Play();
+					stopTalkingScript = true;
+				}
+			}
+			if(Type == "Sad")
+			{
+				var myType = Random.Range(0,SadAmount);
+				if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
+				{
+					CharacterAudio.GetComponent<AudioSource>().clip = SadVoice[myType];
 					CharacterAudio.GetComponent<AudioSource>().Play();
 					stopTalkingScript = true;
 				}
@@ -377,6 +390,16 @@ public class RandomTalkSound : MonoBehaviour
 					if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 					{
 						CharacterAudio.GetComponent<AudioSource>().clip = AngryVoiceEnglish[myType];
+						CharacterAudio.GetComponent<AudioSource>().Play();
+						stopTalkingScript = true;
+					}
+				}
+				if(Type == "Sad")
+				{
+					var myType = Random.Range(0,SadEnglishAmount);
+					if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
+					{
+						CharacterAudio.GetComponent<AudioSource>().clip = SadVoiceEnglish[myType];
 						CharacterAudio.GetComponent<AudioSource>().Play();
 						stopTalkingScript = true;
 					}

@@ -29,7 +29,7 @@ public class RenderCamera : MonoBehaviour
 	
 	/// <summary>
 	/// Width and height do not affect the path, e.g. dataPath/screenshots/1.png. WriteAllBytes
-	/// replaces an existing file and throws if the folder does not exist.
+	/// replaces an existing file; takePics creates the folder first.
 	/// </summary>
 	public static string ScreenShotName(int width, int height) 
 	{
@@ -66,16 +66,19 @@ public class RenderCamera : MonoBehaviour
 	{  
 		resWidth = cam.pixelWidth - 10;
 		resHeight = cam.pixelWidth - 10;
-		cam.Render ();
 		RenderTexture rt = new RenderTexture (resWidth, resHeight, 24);
+		cam.targetTexture = rt;
+		cam.Render ();
 		screenShot = new Texture2D (resWidth, resHeight, TextureFormat.RGB24, false);
 		// Makes rt the active target, so ReadPixels copies from it. Each call creates a new
 		// texture and render texture.
 		RenderTexture.active = rt;
 		screenShot.ReadPixels (new Rect (cam.pixelRect), 0, 0);
+		cam.targetTexture = null;
         
         	
 		byte[] bytes = screenShot.EncodeToPNG();
+		Directory.CreateDirectory(Application.dataPath + "/screenshots");
 		string filename = ScreenShotName(resWidth, resHeight);
 		File.WriteAllBytes(filename, bytes);
 	}

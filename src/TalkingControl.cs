@@ -277,8 +277,8 @@ public class TalkingControl : MonoBehaviour
 			
 			//generate new sub array with the length of sub array
 			tempSamples = new float[length];
-			//get data from starting point
-			myOwnAudioSource.GetComponent<AudioSource>().clip.GetData(tempSamples, startPosition);
+			//get data from the lead-in start
+			myOwnAudioSource.GetComponent<AudioSource>().clip.GetData(tempSamples, myPastPosition);
 			
 			//generate and copy the audio to voxOutput
 			voxOutput.GetComponent<AudioSource>().clip = AudioClip.Create("VoxOutput", tempSamples.Length,  myOwnAudioSource.GetComponent<AudioSource>().clip.channels ,

@@ -19,6 +19,9 @@ public class WebcamTest : MonoBehaviour {
     }
 
     private void photo(){
+        heightmap = new Texture2D (wct.width, wct.height);
+        heightmap.SetPixels (wct.GetPixels ());
+        heightmap.Apply ();
     }
 
     private void OnGUI()
