@@ -15,7 +15,7 @@ public class WebcamTextureStreamOnly : MonoBehaviour {
 	//Device itself
 	WebCamTexture webcamTexture;	
 	//FrameHolder for mapping texture
-	Texture2D w_FrameHolder;
+	internal Texture2D w_FrameHolder;
 
 	//Boolean to determine diconnected webcam or not
 	public bool webcam_online = false;

@@ -119,6 +119,10 @@ public class WebcamTextureStreamOnlyManager : MonoBehaviour {
 		foreach (WebCamTexture d in _devices) {
 			foreach (GameObject obj in _gameObjects) {
 				if(obj.GetComponent<WebcamTextureStreamOnly>().selectedWebcamName == d.deviceName){
+					// Each object keeps its own holder, so objects on different cameras show their own frames.
+					WebcamTextureStreamOnly w = obj.GetComponent<WebcamTextureStreamOnly>();
+					if(w.w_FrameHolder == null){ w.w_FrameHolder = new Texture2D(32, 32); }
+					w_FrameHolder = w.w_FrameHolder;
 					// Resizing first keeps the holder's pixel count equal to this camera's frame,
 					// which SetPixels requires.
 					w_FrameHolder.Resize(d.width, d.height);
