@@ -72,9 +72,9 @@ namespace UnityEngine
 
 		internal void Fill(int x0, int y0, int fillWidth, int fillHeight, Color c)
 		{
-			for (int y = Math.Max(0, y0); y < Math.Min(h, y0 + fillHeight); y++)
-				for (int x = Math.Max(0, x0); x < Math.Min(w, x0 + fillWidth); x++)
-					pixels[y * w + x] = c;
+			int left = Math.Max(0, x0), count = Math.Min(w, x0 + fillWidth) - left;
+			for (int y = Math.Max(0, y0); y < Math.Min(h, y0 + fillHeight) && count > 0; y++)
+				Array.Fill(pixels, c, y * w + left, count);
 		}
 	}
 
