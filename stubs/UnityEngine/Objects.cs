@@ -97,6 +97,7 @@ namespace UnityEngine
 			Microphone.End(null);
 			AudioSettings.outputSampleRate = 48000;
 			RenderTexture.active = null;
+			Physics.touching.Clear();
 		}
 
 		internal static IEnumerable<T> Components<T>() where T : Component

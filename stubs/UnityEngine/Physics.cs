@@ -15,8 +15,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 		public Transform transform { get { return collider.transform; } }
 	}
 
@@ -115,7 +113,7 @@ namespace UnityEngine
 				if (d >= 0 && d <= maxDistance && d < best)
 				{
 					best = d;
-					hitInfo = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
 			return hitInfo.collider != null;
