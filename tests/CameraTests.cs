@@ -22,15 +22,11 @@ public class CameraTests : Scene
 		return t.GetPixels()[0];
 	}
 
-	static void Fill(Texture2D t, Color c) { t.SetPixels(Array.ConvertAll(t.GetPixels(), _ => c)); }
-
 	static Color[] Shown(GameObject g) { return ((Texture2D)g.GetComponent<Renderer>().material.mainTexture).GetPixels(); }
 
 	static GameObject Shows(string name)
 	{
-		GameObject g = Make(name);
-		g.AddComponent<MeshRenderer>();
-		return g;
+		return Make<MeshRenderer>(name).gameObject;
 	}
 
 	/// <summary>A phone-shaped screen with a front camera (red left, green right) and a blue back camera.</summary>

@@ -30,9 +30,11 @@ public abstract class Scene
 	protected static Texture2D Picture(int width, int height, Color color)
 	{
 		Texture2D t = new Texture2D(width, height);
-		t.SetPixels(Array.ConvertAll(new Color[width * height], _ => color));
+		Fill(t, color);
 		return t;
 	}
+
+	protected static void Fill(Texture2D t, Color c) { t.SetPixels(Array.ConvertAll(t.GetPixels(), _ => c)); }
 
 	protected static AudioClip Clip(string name, float seconds, int frequency = 8000)
 	{

@@ -57,16 +57,9 @@ public class TitleTests : Scene
 		return c;
 	}
 
-	static Renderer Renderer(string name)
-	{
-		MeshRenderer r = Make<MeshRenderer>(name);
-		r.sharedMaterial = new Material();
-		return r;
-	}
-
 	static FaceTextureSwitcher Switcher(string name)
 	{
-		FaceTextureSwitcher s = Renderer(name).gameObject.AddComponent<FaceTextureSwitcher>();
+		FaceTextureSwitcher s = Make<MeshRenderer>(name).gameObject.AddComponent<FaceTextureSwitcher>();
 		s.FaceTextures = Enumerable.Range(0, 4).Select(i => new Texture2D(2, 2)).ToArray();
 		return s;
 	}
@@ -76,9 +69,9 @@ public class TitleTests : Scene
 	{
 		SkinnedMeshRenderer character = Make<SkinnedMeshRenderer>("Character");
 		FaceTextureSwitcher face = Switcher("Face"), eyes = Switcher("Eyes");
-		SetTextureColor tint = Renderer("Body").gameObject.AddComponent<SetTextureColor>();
+		SetTextureColor tint = Make<MeshRenderer>("Body").gameObject.AddComponent<SetTextureColor>();
 		StartScreenStripeRandomizer stripes = Make<StartScreenStripeRandomizer>("Stripes");
-		stripes.Stripes = new[] { Renderer("Stripe1"), Renderer("Stripe2"), Renderer("Stripe3") };
+		stripes.Stripes = new Renderer[] { Make<MeshRenderer>("Stripe1"), Make<MeshRenderer>("Stripe2"), Make<MeshRenderer>("Stripe3") };
 		TitleRandomizer title = Make<TitleRandomizer>("Title");
 		title.CharacterMorpher = character;
 		title.FaceTextureControl = face;
