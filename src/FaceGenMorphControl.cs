@@ -1636,8 +1636,7 @@ public float[] CurrentColorValues;
 		 ModeDisplay.text = "Ears";
 		 
 		
-		// From step 12 on, LipSliders is not turned off in these blocks. It stays in whatever
-		// state the earlier step left.
+		LipSliders.SetActive(false);
 		MouthSliders2.SetActive(false);
 		MouthSliders.SetActive(false);
 		EarSliders .SetActive(true);
@@ -1677,6 +1676,7 @@ public float[] CurrentColorValues;
 		 ModeDisplay.text = "Stripes";
 		 
 		
+		LipSliders.SetActive(false);
 		MouthSliders2.SetActive(false);
 		MouthSliders.SetActive(false);
 		EarSliders .SetActive(false);
@@ -1718,6 +1718,7 @@ public float[] CurrentColorValues;
 		 ModeDisplay.text = "BackGround";
 		 
 		
+		LipSliders.SetActive(false);
 		MouthSliders2.SetActive(false);
 		MouthSliders.SetActive(false);
 		EarSliders .SetActive(false);
@@ -1763,6 +1764,7 @@ public float[] CurrentColorValues;
 		 
 		
 
+		LipSliders.SetActive(false);
 		MouthSliders2.SetActive(false);
 		MouthSliders.SetActive(false);
 		EarSliders .SetActive(false);

@@ -72,28 +72,36 @@ public class FaceEditorTests : Scene
 		Step(editor.ModeMinus);
 		Assert.Equal(0, editor.ModeInteger);
 
-		for (int i = 0; i < 6; i++) Step(editor.ModePlus);
-		Assert.Equal("Eyes", editor.ModeDisplay.text);
-		Assert.Equal(new[] { "EyeSliders" }, ShownPanels());
-		Assert.True(editor.PreviousButton.activeSelf);
-		for (int i = 0; i < 7; i++) Step(editor.ModePlus);
-		Assert.Equal("Stripes", editor.ModeDisplay.text);
-		Assert.True(editor.SliderGroupOneHolder.activeSelf && !editor.SliderGroupTwoHolder.activeSelf);
-		Step(editor.ModePlus);
-		Step(editor.ModePlus);
-		Assert.Equal(14, editor.ModeInteger);
-		Assert.Equal("BackGround", editor.ModeDisplay.text);
-		Assert.True(editor.SliderGroupTwoHolder.activeSelf && !editor.SliderGroupOneHolder.activeSelf);
-
-		for (int i = 0; i < 14; i++) Step(editor.ModeMinus);
-		Assert.Equal("Skin Color", editor.ModeDisplay.text);
 		Step(editor.SetTo12);
 		Assert.Equal("BackGround", editor.ModeDisplay.text);
-
 		AdService ads = Make<AdService>("QualatraVideoAds");
 		Step(editor.ModeMinus);
 		Assert.Same(editor.gameObject, ads.askedBy);
 		Assert.Equal("Stripes", editor.ModeDisplay.text);
+		for (int i = 0; i < 13; i++) Step(editor.ModeMinus);
+		Assert.Equal("Skin Color", editor.ModeDisplay.text);
+
+		var steps = new[] { ("Iris Color", ""), ("General Shape", "GeneralSliders"), ("Forhead", "ForHeadSliders"), ("Cheek", "CheekSliders"),
+			("Jaw", "JawSliders"), ("Eyes", "EyeSliders"), ("Nose", "NoseSliders"), ("Nose", "NoseSliders2"), ("Nose Tail", "NoseTrailSliders"),
+			("Mouth", "MouthSliders"), ("Lips", "MouthSliders2 LipSliders"), ("Ears", "EarSliders"), ("Stripes", ""), ("BackGround", ""), ("BackGround", "") };
+		foreach (var (label, panels) in steps)
+		{
+			Step(editor.ModePlus);
+			Assert.Equal(label, editor.ModeDisplay.text);
+			Assert.Equal(panels, string.Join(" ", ShownPanels()));
+			Assert.True(editor.PreviousButton.activeSelf);
+		}
+		Assert.Equal(14, editor.ModeInteger);
+		Assert.True(editor.SliderGroupTwoHolder.activeSelf && !editor.SliderGroupOneHolder.activeSelf);
+		Step(editor.ModeMinus);
+		Assert.True(editor.SliderGroupOneHolder.activeSelf && !editor.SliderGroupTwoHolder.activeSelf);
+
+		Step(editor.ModeMinus);
+		Step(editor.ModeMinus);
+		Assert.Equal("Lips", editor.ModeDisplay.text);
+		Step(editor.JumpToShare);
+		Engine.Run(0.6f);
+		Assert.Empty(ShownPanels());
 	}
 
 	[Fact]
