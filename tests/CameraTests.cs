@@ -100,7 +100,9 @@ public class CameraTests : Scene
 		Engine.Run(1.1f);
 		WebCamTexture camera = Field<WebCamTexture>(booth, "webcamTexture");
 		booth.ReloadLevel();
+		Engine.Frame();
 		Assert.False(camera.isPlaying);
+		Assert.Null(GameObject.Find("Booth"));
 		Assert.Equal("Title", Application.loadedLevelName);
 	}
 
@@ -219,6 +221,12 @@ public class CameraTests : Scene
 			render.FacePlace.SetActive(true);
 			render.RenderCamToTex();
 			Assert.True(render.FacePlace.activeSelf);
+
+			render.cam = Make<Camera>("DefaultCamera");
+			render.RenderCamToTex();
+			png.LoadImage(File.ReadAllBytes(Application.dataPath + "/screenshots/1.png"));
+			Color sky = render.cam.backgroundColor;
+			Assert.All(png.GetPixels(), c => Assert.Equal(new[] { sky.r, sky.g, sky.b, 1 }, new[] { c.r, c.g, c.b, c.a }, (x, y) => Math.Abs(x - y) < 0.01f));
 		}
 		finally
 		{
@@ -258,6 +266,12 @@ public class CameraTests : Scene
 		Assert.Contains("Stream Webcam", Engine.GuiDrawn);
 		Press("Disconnect");
 		Assert.Contains("Webcams connected: 2", Engine.GuiDrawn);
+
+		Press("Front");
+		Press("Pause");
+		string errors = Errors(() => { WebCamTexture.devices = new WebCamDevice[0]; Engine.Frame(); Engine.Frame(); });
+		Assert.Contains("No webcam detected. \nPlease connect a webcam.", Engine.GuiDrawn);
+		Assert.Empty(errors);
 	}
 
 	[Fact]

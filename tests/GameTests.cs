@@ -137,12 +137,12 @@ public class GameTests : Scene
 		Assert.Equal(Color.green, cube.GetComponent<Renderer>().material.color);
 
 		GameObject ball = Body("Ball", new Vector3(0, 0, 2), new Vector3(0, 0, 6));
-		Engine.Run(1);
+		Assert.Empty(Errors(() => Engine.Run(1)));
 		Assert.True(body.isKinematic && ball);
 
 		GameObject can = Body("Can", new Vector3(0, 0, 2), new Vector3(0, 0, 6));
 		can.tag = "Player";
-		Engine.Run(0.5f);
+		Assert.Empty(Errors(() => Engine.Run(0.5f)));
 		Assert.False(can);
 		Assert.False(body.isKinematic || body.detectCollisions);
 		Assert.True(body.useGravity && sound.isPlaying && body.angularVelocity.magnitude > 0);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -39,6 +40,17 @@ public abstract class Scene
 	protected static AudioClip Clip(string name, float seconds, int frequency = 8000)
 	{
 		return AudioClip.Create(name, (int)(seconds * frequency), 1, frequency, false, false);
+	}
+
+	/// <summary>What the scripts write to the error output while this runs.</summary>
+	protected static string Errors(Action run)
+	{
+		TextWriter before = Console.Error;
+		StringWriter errors = new StringWriter();
+		Console.SetError(errors);
+		try { run(); }
+		finally { Console.SetError(before); }
+		return errors.ToString();
 	}
 
 	/// <summary>A private field's value, where the code keeps its state out of sight.</summary>

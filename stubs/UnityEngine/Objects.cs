@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -146,7 +145,7 @@ namespace UnityEngine
 		{
 			object result;
 			try { result = m.Invoke(b, args); }
-			catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+			catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return; }
 			if (result is IEnumerator routine) b.StartCoroutine(routine);
 		}
 
@@ -247,7 +246,7 @@ namespace UnityEngine
 			if (!Broadcast(methodName, value)) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 
-		bool Send(string methodName, object value)
+		internal bool Send(string methodName, object value)
 		{
 			bool received = false;
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
@@ -384,7 +383,8 @@ namespace UnityEngine
 
 		internal bool Step()
 		{
-			if (!routine.MoveNext()) return false;
+			try { if (!routine.MoveNext()) return false; }
+			catch (Exception e) { Debug.LogError(e); return false; }
 			wait = routine.Current;
 			frame = Time.frameCount;
 			if (wait is WaitForSeconds w) resumeAt = Time.timeAsDouble + w.seconds;

@@ -119,7 +119,7 @@ namespace UnityEngine
 			return hitInfo.collider != null;
 		}
 
-		/// <summary>Moves the bodies by their velocity under gravity, then tells trigger entries to both objects.</summary>
+		/// <summary>Moves the bodies by their velocity under gravity, then tells trigger entries to the scripts of both objects that have OnTriggerEnter.</summary>
 		internal static void Step()
 		{
 			float dt = Time.fixedDeltaTime;
@@ -141,8 +141,8 @@ namespace UnityEngine
 						if (b.gameObject == a.gameObject || !(a.isTrigger || b.isTrigger) || (other != null && !other.detectCollisions) || !Overlap(a, b)) continue;
 						var pair = a.id < b.id ? (a, b) : (b, a);
 						if (!now.Add(pair) || touching.Contains(pair)) continue;
-						a.SendMessage("OnTriggerEnter", b);
-						b.SendMessage("OnTriggerEnter", a);
+						a.gameObject.Send("OnTriggerEnter", b);
+						b.gameObject.Send("OnTriggerEnter", a);
 					}
 			touching = now;
 		}

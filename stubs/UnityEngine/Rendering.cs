@@ -84,13 +84,16 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth) { w = width; h = height; pixels = new Color[w * h]; }
 	}
 
-	/// <summary>Pixels in rows, row 0 at the bottom.</summary>
+	/// <summary>Pixels in rows, row 0 at the bottom; an RGB24 texture has no alpha and reads back opaque.</summary>
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { w = width; h = height; pixels = new Color[w * h]; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+		readonly bool opaque;
 
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
+		public Texture2D(int width, int height) { w = width; h = height; pixels = new Color[w * h]; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { opaque = format == TextureFormat.RGB24; }
+
+		public Color[] GetPixels() { return opaque ? Array.ConvertAll(pixels, c => new Color(c.r, c.g, c.b)) : (Color[])pixels.Clone(); }
+		internal override Color[] Pixels() { return opaque ? GetPixels() : pixels; }
 
 		public void SetPixels(Color[] colors)
 		{
@@ -117,11 +120,12 @@ namespace UnityEngine
 
 		public byte[] EncodeToPNG()
 		{
-			PngBuilder png = PngBuilder.Create(w, h, true);
+			PngBuilder png = PngBuilder.Create(w, h, !opaque);
+			Color[] colors = Pixels();
 			for (int y = 0; y < h; y++)
 				for (int x = 0; x < w; x++)
 				{
-					Color c = pixels[y * w + x];
+					Color c = colors[y * w + x];
 					png.SetPixel(new Pixel(Byte(c.r), Byte(c.g), Byte(c.b), Byte(c.a), false), x, h - 1 - y);
 				}
 			return png.Save();

@@ -18,10 +18,11 @@ namespace UnityEngine
 		public Texture2D picture { get; }
 	}
 
-	/// <summary>A texture whose pixels are its device's picture while it plays; paused or stopped it keeps the last frame.</summary>
+	/// <summary>A texture whose pixels are its device's picture while it plays; paused or stopped it keeps the last frame, and that frame's size while its device is gone.</summary>
 	public class WebCamTexture : Texture
 	{
 		Color[] frame;
+		int frameWidth = 16, frameHeight = 16;
 
 		public static WebCamDevice[] devices { get; set; } = new WebCamDevice[0];
 
@@ -32,8 +33,8 @@ namespace UnityEngine
 		public int videoRotationAngle { get { return 0; } }
 
 		Texture2D Picture { get { return devices.FirstOrDefault(d => d.name == deviceName).picture; } }
-		public override int width { get { return Picture != null ? Picture.width : 16; } }
-		public override int height { get { return Picture != null ? Picture.height : 16; } }
+		public override int width { get { return Picture != null ? Picture.width : frameWidth; } }
+		public override int height { get { return Picture != null ? Picture.height : frameHeight; } }
 
 		public void Play() { isPlaying = true; }
 		public void Pause() { isPlaying = false; }
@@ -41,7 +42,7 @@ namespace UnityEngine
 
 		public Color[] GetPixels()
 		{
-			if (isPlaying && Picture != null) frame = Picture.GetPixels();
+			if (isPlaying && Picture != null) { frame = Picture.GetPixels(); frameWidth = Picture.width; frameHeight = Picture.height; }
 			return frame != null && frame.Length == width * height ? (Color[])frame.Clone() : new Color[width * height];
 		}
 
