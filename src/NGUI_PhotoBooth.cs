@@ -206,6 +206,7 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 			if(targetObject != null){
 				webcamTexture.Stop();
 				webcamTexture = null;
+				webcam_online = false;
 
 			}
 		}
@@ -271,8 +272,9 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 			if(webcam_online){
 				if (targetObject != null){
 					// Copies the camera pixels into the preview texture each frame. w_FrameHolder
-					// is resized to the camera size at start, so the copied array matches its
-					// pixel count only when that size holds.
+					// is resized to the camera's current size first, since the camera reports a
+					// placeholder size until its first frame arrives.
+					w_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
 					w_FrameHolder.SetPixels(webcamTexture.GetPixels()); // update images from camera
 					w_FrameHolder.Apply();//apply frame
 					webcamTexture.Play();//play webcam
@@ -303,6 +305,7 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 			s_updateRate = Time.time + 1.0 / updateRate; // update time next time
 			if(webcam_stream_on){
 				
+				stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height);
 				stream_FramHolder.SetPixels(webcamTexture.GetPixels()); // update images from camera to preview bit
 				stream_FramHolder.Apply();//apply cam textures
 				// Each sent frame is a full PNG of the camera image, sent to all other peers
@@ -338,7 +341,7 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 	public void DisconnectCam(){
 		
 		if (webcam_online) {
-			if(webcamTexture.isPlaying){
+			if(webcamTexture.isPlaying || PauseCam){
 				webcamTexture.Stop();//stop webcam
 				webcam_online = false;
 			}
@@ -414,8 +417,8 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 		webcam_rect = new Rect(20,20,300,300);
 		incomingWebcam_rect = new Rect(Screen.width/2,Screen.height/2,300,300);
 		
-		// The frame textures are rebuilt on each switch and then resized to the size the camera
-		// reports right after Play.
+		// The frame textures are rebuilt on each switch; Update resizes them to the camera's size
+		// before each copy.
 		stream = new Texture2D(32,32);
 		w_FrameHolder = new Texture2D(32, 32);
 		stream_FramHolder = new Texture2D(32, 32);
@@ -440,7 +443,7 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 				w_FrameHolder.Apply();//apply cam textures
 				stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height); // set preview window texture to the same size as camera
 				stream_FramHolder.Apply();//apply cam textures
-				
+				break;//only the first front-facing camera is started
 			}
 		}
 		
@@ -473,8 +476,8 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 		
 		//start webcam
 		for(int i = 0;i<WebCamTexture.devices.Length;i++){
-			// Any device that is not front-facing counts as a rear camera, and the last such
-			// device wins.
+			// Any device that is not front-facing counts as a rear camera, and the first such
+			// device is started.
 			if(!WebCamTexture.devices[i].isFrontFacing){
 				webcam_online = true;
 				webcamTexture = new WebCamTexture(WebCamTexture.devices[i].name,(int)requestedWidth,(int)requestedHeight,webcamFPS);//for camera
@@ -483,7 +486,7 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 				w_FrameHolder.Apply();//apply cam textures
 				stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height); // set preview window texture to the same size as camera
 				stream_FramHolder.Apply();//apply cam textures
-				
+				break;//only the first rear camera is started
 				
 				
 				
@@ -517,7 +520,8 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 	[RPC] private void getStream(byte[] bytes2)
 	{
 		// LoadImage resizes the stream texture to fit the incoming PNG, so the 32x32 starting size
-		// does not limit received frames.
+		// does not limit received frames. A frame can arrive before the camera routine made it.
+		if(stream == null){ stream = new Texture2D(32,32); }
 		stream.LoadImage(bytes2); // load bytes[] into texture2d target
 		stream_receiver = stream; // change stream into render texture
 	}

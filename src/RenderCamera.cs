@@ -65,16 +65,18 @@ public class RenderCamera : MonoBehaviour
 	public void takePics ()
 	{  
 		resWidth = cam.pixelWidth - 10;
-		resHeight = cam.pixelWidth - 10;
+		resHeight = cam.pixelHeight - 10;
 		RenderTexture rt = new RenderTexture (resWidth, resHeight, 24);
 		cam.targetTexture = rt;
 		cam.Render ();
 		screenShot = new Texture2D (resWidth, resHeight, TextureFormat.RGB24, false);
 		// Makes rt the active target, so ReadPixels copies from it. Each call creates a new
-		// texture and render texture.
+		// texture; the render texture is released after the read.
 		RenderTexture.active = rt;
 		screenShot.ReadPixels (new Rect (cam.pixelRect), 0, 0);
 		cam.targetTexture = null;
+		RenderTexture.active = null;
+		Destroy(rt);
         
         	
 		byte[] bytes = screenShot.EncodeToPNG();

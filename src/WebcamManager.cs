@@ -45,8 +45,8 @@ public class WebcamManager : MonoBehaviour{
 		// Centres a 300 by 300 window using the screen size at start only.
 		incomingWebcam_rect = new Rect(Screen.width/2 -150, Screen.height/2 - 150 , 300, 300);
 		
-		// 32 by 32 is only a starting size. Holders are resized when a camera connects, and
-		// LoadImage resizes stream to each received image.
+		// 32 by 32 is only a starting size. Holders are resized to the camera before each copy,
+		// and LoadImage resizes stream to each received image.
 		stream = new Texture2D(32,32);
 		w_FrameHolder = new Texture2D(32,32);
 		stream_FramHolder = new Texture2D(32,32);
@@ -56,6 +56,8 @@ public class WebcamManager : MonoBehaviour{
 		if (CONNECT_WEBCAM_ON_START && WebCamTexture.devices.Length > 0) {
 			switch (_ct) {
 				case ConnectType.PC:
+					// With no name selected, the first detected webcam is used.
+					if (selectedWebcamName == "None selected.") { selectedWebcamName = WebCamTexture.devices[0].name; }
 					webcam_online = true;
 					webcamTexture = new WebCamTexture(selectedWebcamName, requestedWidth , requestedHeight, webcamFPS);
 					webcamTexture.Play ();
@@ -119,7 +121,8 @@ public class WebcamManager : MonoBehaviour{
 		//Detects webcam changes and updates the webcam composed with each other
 		if(webcam_online && targetObject != null){
 			// SetPixels needs the array length to match the holder's pixel count, which is why the
-			// holder is resized to the camera size on connect.
+			// holder is resized to the camera's current size first.
+			w_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
 			w_FrameHolder.SetPixels(webcamTexture.GetPixels());
 			w_FrameHolder.Apply();
 			targetObject.GetComponent<Renderer>().material.mainTexture= w_FrameHolder;
@@ -132,6 +135,7 @@ public class WebcamManager : MonoBehaviour{
 			// when not streaming.
 			s_updateRate = Time.time + 1/(streamUpdateNum);
 			if(webcam_stream_on){
+				stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height);
 				stream_FramHolder.SetPixels(webcamTexture.GetPixels());
 				stream_FramHolder.Apply();
 				 // Each frame goes as a PNG to all other peers through this object's NetworkView,
@@ -200,7 +204,12 @@ public class WebcamManager : MonoBehaviour{
 				//Stop webcam	
 				if(GUILayout.Button("Disconnect")){
 					webcamTexture.Stop();
+					Destroy(webcamTexture);
 					webcam_online = false;
+					if(webcam_stream_on){
+						webcam_stream_on = false;
+						GetComponent<NetworkView>().RPC ("switchStream",RPCMode.Others, false);
+					}
 				}
 				GUILayout.EndHorizontal();
 				//Stream webcam

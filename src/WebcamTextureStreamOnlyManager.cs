@@ -137,6 +137,13 @@ public class WebcamTextureStreamOnlyManager : MonoBehaviour {
 
 	}
 
+	// Cameras are stopped when the manager goes, so they do not keep capturing.
+	void OnDestroy () {
+		foreach (WebCamTexture d in _devices) {
+			d.Stop();
+		}
+	}
+
 	/*
 	 * Helper methods
 	 */

@@ -52,6 +52,7 @@ public class CameraTests : Scene
 	public void BoothOpensTheFrontCameraOrOnAndroidTheBackOneAndPreviewsItMirroredUnderTheMask(bool android)
 	{
 		if (android) Application.platform = RuntimePlatform.Android;
+		WebCamTexture.devices = WebCamTexture.devices.Concat(new[] { new WebCamDevice("Front2", true, Picture(8, 8, Yellow)), new WebCamDevice("Back2", false, Picture(8, 8, Green)) }).ToArray();
 		NGUI_PhotoBooth booth = Booth("Booth");
 		Engine.Run(0.5f);
 		Assert.Empty(Engine.GuiTextures);
@@ -98,9 +99,16 @@ public class CameraTests : Scene
 		Assert.Empty(Engine.GuiTextures);
 		booth.StartFrontFaceCam();
 		Engine.Run(1.1f);
+		booth.PauseWebCam();
+		Engine.Frame();
+		booth.DisconnectCam();
+		Engine.Frame();
+		Assert.Empty(Engine.GuiTextures);
+		booth.StartFrontFaceCam();
+		Engine.Run(1.1f);
 		WebCamTexture camera = Field<WebCamTexture>(booth, "webcamTexture");
 		booth.ReloadLevel();
-		Engine.Frame();
+		Assert.Empty(Errors(() => Engine.Frame()));
 		Assert.False(camera.isPlaying);
 		Assert.Null(GameObject.Find("Booth"));
 		Assert.Equal("Title", Application.loadedLevelName);
@@ -212,7 +220,7 @@ public class CameraTests : Scene
 			Texture2D png = new Texture2D(1, 1);
 			png.LoadImage(File.ReadAllBytes(Application.dataPath + "/screenshots/1.png"));
 			Assert.Equal(190, png.width);
-			Assert.Equal(190, png.height);
+			Assert.Equal(390, png.height);
 			Assert.All(png.GetPixels(), c => Assert.Equal(Blue, c));
 			Assert.False(render.FacePlace.activeSelf);
 			Assert.True(render.ToHide[0].activeSelf);
@@ -291,13 +299,19 @@ public class CameraTests : Scene
 		Press("Stop Stream");
 		Assert.DoesNotContain("Incoming Stream", Engine.GuiDrawn);
 		Assert.Contains("Stream Webcam", Engine.GuiDrawn);
+
+		Press("Stream Webcam");
+		Press("Disconnect");
+		Engine.Run(1.5f);
+		Assert.DoesNotContain("Incoming Stream", Engine.GuiDrawn);
 	}
 
 	[Theory]
-	[InlineData(ConnectType.PC, 2)]
-	[InlineData(ConnectType.FrontFacing, 1)]
-	[InlineData(ConnectType.BackFacing, 0)]
-	public void WebcamWindowConnectsOnStartByConnectType(ConnectType type, int device)
+	[InlineData(ConnectType.PC, "Cam3", 2)]
+	[InlineData(ConnectType.PC, null, 0)]
+	[InlineData(ConnectType.FrontFacing, "Cam3", 1)]
+	[InlineData(ConnectType.BackFacing, "Cam3", 0)]
+	public void WebcamWindowConnectsOnStartByConnectType(ConnectType type, string name, int device)
 	{
 		WebCamTexture.devices = new[] { new WebCamDevice("Cam1", false, Picture(8, 8, Green)), new WebCamDevice("Cam2", true, Picture(8, 8, Red)),
 			new WebCamDevice("Cam3", false, Picture(8, 8, Blue)) };
@@ -305,7 +319,8 @@ public class CameraTests : Scene
 		WebcamManager window = Window("Webcams", target);
 		window.CONNECT_WEBCAM_ON_START = true;
 		window._ct = type;
-		window.selectedWebcamName = "Cam3";
+		if (name != null) window.selectedWebcamName = name;
+		Engine.Frame();
 		Engine.Frame();
 		Assert.Equal(WebCamTexture.devices[device].picture.GetPixels(), Shown(target));
 	}

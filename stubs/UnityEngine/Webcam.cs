@@ -18,11 +18,11 @@ namespace UnityEngine
 		public Texture2D picture { get; }
 	}
 
-	/// <summary>A texture whose pixels are its device's picture while it plays; paused or stopped it keeps the last frame, and that frame's size while its device is gone.</summary>
+	/// <summary>A texture whose pixels are its device's picture while it plays, from the frame after Play on; until its first frame it is 16 by 16, and paused, stopped or without its device it keeps the last frame and its size.</summary>
 	public class WebCamTexture : Texture
 	{
 		Color[] frame;
-		int frameWidth = 16, frameHeight = 16;
+		int frameWidth = 16, frameHeight = 16, playedAt;
 
 		public static WebCamDevice[] devices { get; set; } = new WebCamDevice[0];
 
@@ -33,17 +33,22 @@ namespace UnityEngine
 		public int videoRotationAngle { get { return 0; } }
 
 		Texture2D Picture { get { return devices.FirstOrDefault(d => d.name == deviceName).picture; } }
-		public override int width { get { return Picture != null ? Picture.width : frameWidth; } }
-		public override int height { get { return Picture != null ? Picture.height : frameHeight; } }
+		public override int width { get { Arrive(); return frameWidth; } }
+		public override int height { get { Arrive(); return frameHeight; } }
 
-		public void Play() { isPlaying = true; }
+		public void Play() { if (!isPlaying) playedAt = Time.frameCount; isPlaying = true; }
 		public void Pause() { isPlaying = false; }
 		public void Stop() { isPlaying = false; }
 
+		void Arrive()
+		{
+			if (isPlaying && Picture != null && Time.frameCount > playedAt) { frame = Picture.GetPixels(); frameWidth = Picture.width; frameHeight = Picture.height; }
+		}
+
 		public Color[] GetPixels()
 		{
-			if (isPlaying && Picture != null) { frame = Picture.GetPixels(); frameWidth = Picture.width; frameHeight = Picture.height; }
-			return frame != null && frame.Length == width * height ? (Color[])frame.Clone() : new Color[width * height];
+			Arrive();
+			return frame != null ? (Color[])frame.Clone() : new Color[frameWidth * frameHeight];
 		}
 
 		internal override Color[] Pixels() { return GetPixels(); }
