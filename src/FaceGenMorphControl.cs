@@ -85,6 +85,7 @@ public GameObject ShareButton;
 	/// hidden, edit (non-orbit) controls shown.
 	/// </summary>
 	void Start(){
+		Filepath = Application.persistentDataPath + "/";
 		// Object colour starts at mid grey (0.5, 0.5, 0.5) and the background at a lighter grey
 		// (0.7, 0.7, 0.7). Update applies both from the sliders every frame.
 		RObjectSlider.sliderValue = 0.5f;
@@ -310,9 +311,10 @@ public GameObject ShareButton;
      {
      	
      	// The count goes up before the name is built, so the first file written ends in _1. The
-     	// counter is not persisted here, so a fresh session starts numbering again from the
-     	// Inspector value.
+     	// counter is not persisted here, so numbers whose file exists from an earlier session are
+     	// skipped.
      	PresetCount ++;
+     	while (System.IO.File.Exists(Filepath + Filename + "_" + PresetCount + Filending)) { PresetCount ++; }
      	
      	
               System.IO.StreamWriter sw =
@@ -699,16 +701,14 @@ public float[] CurrentColorValues;
 		if(ValueSlider[8].sliderValue > SlidermidValue){
 			MinusValue = false;
 			
-			// Shape 15 is also written from slider 0 above. Whichever write comes later in this
-			// frame is the one kept, so reordering these blocks changes the result.
-			MorphControl.SetBlendShapeWeight(15, (ValueSlider[8].sliderValue - SlidermidValue) * ValueMultiplicatorPlus);
+			MorphControl.SetBlendShapeWeight(14, (ValueSlider[8].sliderValue - SlidermidValue) * ValueMultiplicatorPlus);
 			MorphControl.SetBlendShapeWeight(16, 0);	
 			
 		}
 		if(ValueSlider[8].sliderValue < SlidermidValue){
 
 			MorphControl.SetBlendShapeWeight(16,Mathf.Abs (ValueSlider[8].sliderValue - SlidermidValue) * ValueMultiplicatorMinus);
-			MorphControl.SetBlendShapeWeight(15, 0);
+			MorphControl.SetBlendShapeWeight(14, 0);
 		}
 		
 		//Cheekbone prominence

@@ -60,6 +60,8 @@ public class RandomTalkSound : MonoBehaviour
 	
 	public bool iAmPlayingRandom;
 	
+	private bool hasGreeted;
+	
 	//Reference the Slider Script to get the emotions
 	public SliderEmotions SliderReactions;
 	
@@ -165,10 +167,10 @@ public class RandomTalkSound : MonoBehaviour
 		
 		if(isTitleScene == true)
 		{
-			if(EmoState == "Welcome")
+			if(EmoState == "Welcome" && !hasGreeted)
 			{
 				// The greeting is only assigned when the source is idle or has no clip, so it
-				// never cuts off a playing clip.
+				// never cuts off a playing clip. It plays once, so only one ChangeMood starts.
 				if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 				{
 					if(talkEnglish == true)
@@ -182,6 +184,7 @@ public class RandomTalkSound : MonoBehaviour
 					CharacterAudio.GetComponent<AudioSource>().Play();
 					stopTalkingScript = true;
 					StartCoroutine(ChangeMood());
+					hasGreeted = true;
 					
 				}	
 			}
@@ -189,7 +192,7 @@ public class RandomTalkSound : MonoBehaviour
 		else	
 		{
 			
-			if(EmoState == "Great")
+			if(EmoState == "Great" && !hasGreeted)
 			{
 				if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 				{
@@ -204,6 +207,7 @@ public class RandomTalkSound : MonoBehaviour
 					stopTalkingScript = true;
 					CharacterAudio.GetComponent<AudioSource>().Play();
 					StartCoroutine(ChangeMood());
+					hasGreeted = true;
 					
 				}	
 			}

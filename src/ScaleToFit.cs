@@ -40,7 +40,7 @@ public class ScaleToFit : MonoBehaviour {
 		}
 		
 		//Transformation anpassen
-		gameObject.transform.localScale = new Vector3(scalerX,gameObject.transform.localScale.y,(scalerZ/(Screen.height/Screen.width)));
+		gameObject.transform.localScale = new Vector3(scalerX,gameObject.transform.localScale.y,(scalerZ/((float)Screen.height/Screen.width)));
 		
 		
 	}

@@ -37,9 +37,8 @@ public class TapManager : MonoBehaviour {
 			
 			if(Input.touchCount > 0)
 			{
-				// Any phase but Moved fires, so a held touch pushes again every frame, unlike the
-				// one-shot mouse click.
-				if (Input.GetTouch(0).phase != TouchPhase.Moved )
+				// Only the frame the touch begins fires, like the one-shot mouse click.
+				if (Input.GetTouch(0).phase == TouchPhase.Began )
 				{
 					Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 					

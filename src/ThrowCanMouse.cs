@@ -67,9 +67,9 @@ public class ThrowCanMouse : MonoBehaviour {
 			mx = Input.mousePosition.x;
 			my = Input.mousePosition.y;
 			p2 = new Vector2(mx, my);
-			p = Camera.main.ScreenToWorldPoint(new Vector3(p2.x + OffsetX, p2.y - OffestY, Camera.main.nearClipPlane));
-			// Move the can
-			can.transform.position = new Vector3(p.x, p.y, Z);
+			p = Camera.main.ScreenToWorldPoint(new Vector3(p2.x, p2.y, Camera.main.nearClipPlane));
+			// Move the can, offset in world units as at its spawn
+			can.transform.position = new Vector3(p.x + OffsetX, p.y - OffestY, Z);
 			if (touchSensitiveArea.Contains(new Vector2(mx, my))){ // Still inside the touch area
 				isCan = true;
 			}else {

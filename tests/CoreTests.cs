@@ -87,15 +87,17 @@ public class CoreTests : Scene
 		Assert.True(plane.enabled);
 	}
 
-	[Fact]
-	public void ScaleToFitKeepsXAndHalvesZOnATallScreen()
+	[Theory]
+	[InlineData(500, 1000, 2)]
+	[InlineData(1000, 500, 8)]
+	public void ScaleToFitKeepsXAndScalesZByWidthOverHeight(int width, int height, float z)
 	{
-		Screen.SetResolution(500, 1000, false);
+		Screen.SetResolution(width, height, false);
 		GameObject plane = Make("Plane");
 		plane.transform.localScale = new Vector3(2, 3, 4);
 		plane.AddComponent<ScaleToFit>();
 		Engine.Frame();
-		Assert.Equal(new Vector3(2, 3, 2), plane.transform.localScale);
+		Assert.Equal(new Vector3(2, 3, z), plane.transform.localScale);
 	}
 
 	[Theory]

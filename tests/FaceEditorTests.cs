@@ -110,6 +110,7 @@ public class FaceEditorTests : Scene
 		editor.ValueSlider[1].sliderValue = 0.75f;
 		editor.ValueSlider[2].sliderValue = 0.25f;
 		editor.ValueSlider[0].sliderValue = 0.4f;
+		editor.ValueSlider[8].sliderValue = 0.75f;
 		editor.ValueSlider[10].sliderValue = 0.3f;
 		editor.ValueSlider[18].sliderValue = 0.6f;
 		editor.RObjectSlider.sliderValue = 0.2f;
@@ -120,7 +121,7 @@ public class FaceEditorTests : Scene
 
 		SkinnedMeshRenderer head = editor.MorphControl;
 		Assert.Equal(new[] { 50f, 0, 0, 25 }, new[] { 0, 1, 2, 3 }.Select(i => (float)Math.Round(head.GetBlendShapeWeight(i), 3)));
-		Assert.Equal(new[] { 40f, 30, 60 }, new[] { 15, 26, 33 }.Select(i => (float)Math.Round(head.GetBlendShapeWeight(i), 3)));
+		Assert.Equal(new[] { 50f, 40, 30, 60 }, new[] { 14, 15, 26, 33 }.Select(i => (float)Math.Round(head.GetBlendShapeWeight(i), 3)));
 		Assert.Equal(new Color(0.2f, 0.4f, 0.6f, 1), editor.ObjectToAffect.GetComponent<Renderer>().material.color);
 		Assert.Equal(new Color(0.1f, 0.7f, 0.7f), editor.CameraToAffect.backgroundColor);
 
@@ -177,21 +178,20 @@ public class FaceEditorTests : Scene
 	[Fact]
 	public void PresetFilesCountUpAndHoldOneSliderValuePerLine()
 	{
-		string folder = Directory.CreateTempSubdirectory().FullName, current = Directory.GetCurrentDirectory();
-		Directory.SetCurrentDirectory(folder);
+		string preset = Application.persistentDataPath + "/TalkingWrapPreset_";
 		try
 		{
 			for (int i = 0; i < 40; i++) editor.ValueSlider[i].sliderValue = i / 40f;
 			editor.PresetCount = 3;
 			editor.SaveValues();
 			editor.SaveValues();
-			Assert.Equal(editor.ValueSlider.Select(s => s.sliderValue.ToString()), File.ReadAllLines("TalkingWrapPreset_4.txt"));
-			Assert.True(File.Exists("TalkingWrapPreset_5.txt"));
+			Assert.Equal(editor.ValueSlider.Select(s => s.sliderValue.ToString()), File.ReadAllLines(preset + "4.txt"));
+			Assert.True(File.Exists(preset + "5.txt"));
 		}
 		finally
 		{
-			Directory.SetCurrentDirectory(current);
-			Directory.Delete(folder, true);
+			File.Delete(preset + "4.txt");
+			File.Delete(preset + "5.txt");
 		}
 	}
 

@@ -227,6 +227,11 @@ public class GameTests : Scene
 		Assert.True(jack.ScaleSmall);
 		Finger(TouchPhase.Began, onJack.x, onJack.y);
 		Assert.Equal(taps, !jack.ScaleSmall);
+
+		Vector3 onBall = camera.WorldToScreenPoint(ball.transform.position);
+		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Stationary, TouchPhase.Ended })
+			Finger(phase, onBall.x, onBall.y);
+		AssertNear(new Vector3(0, 0, taps ? 1700 : 0) * Time.fixedDeltaTime, ball.GetComponent<Rigidbody>().velocity);
 	}
 
 	[Fact]

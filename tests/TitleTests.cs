@@ -129,6 +129,15 @@ public class TitleTests : Scene
 	}
 
 	[Fact]
+	public void AGreetingShorterThanTheMoodChangePlaysOnce()
+	{
+		Character c = MakeCharacter(true, 1.2f);
+		Engine.Run(3.9f);
+		Assert.Equal("Welcome", c.talk.EmoState);
+		Assert.False(c.voice.isPlaying);
+	}
+
+	[Fact]
 	public void EveryClipOfAMoodCanPlayAndTheSadMoodSpeaksInEitherLanguage()
 	{
 		Character c = MakeCharacter(true, 4.5f);

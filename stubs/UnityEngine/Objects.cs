@@ -88,7 +88,7 @@ namespace UnityEngine
 			Time.timeAsDouble = 0; Time.frameCount = 0;
 			Screen.SetResolution(1024, 768, false);
 			Application.platform = RuntimePlatform.LinuxPlayer;
-			Application.dataPath = Directory.GetCurrentDirectory();
+			Application.dataPath = Application.persistentDataPath = Directory.GetCurrentDirectory();
 			Application.loadedLevelName = null;
 			PlayerPrefs.values.Clear();
 			GUI.matrix = Matrix4x4.identity;
@@ -443,6 +443,7 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform { get; set; }
 		public static string dataPath { get; set; } = Directory.GetCurrentDirectory();
+		public static string persistentDataPath { get; set; } = Directory.GetCurrentDirectory();
 		public static string loadedLevelName { get; internal set; }
 
 		/// <summary>Unloads the scene at the end of the frame; the level's own objects are the host's to build.</summary>
