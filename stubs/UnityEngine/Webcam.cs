@@ -22,7 +22,7 @@ namespace UnityEngine
 	public class WebCamTexture : Texture
 	{
 		Color[] frame;
-		int frameWidth = 16, frameHeight = 16, playedAt;
+		int frameWidth = 16, frameHeight = 16, playedAt, arrivedAt;
 
 		public static WebCamDevice[] devices { get; set; } = new WebCamDevice[0];
 
@@ -40,9 +40,12 @@ namespace UnityEngine
 		public void Pause() { isPlaying = false; }
 		public void Stop() { isPlaying = false; }
 
+		/// <summary>Takes the device's picture once a frame while playing, from the frame after Play on.</summary>
 		void Arrive()
 		{
-			if (isPlaying && Picture != null && Time.frameCount > playedAt) { frame = Picture.GetPixels(); frameWidth = Picture.width; frameHeight = Picture.height; }
+			if (!isPlaying || Time.frameCount <= playedAt || Time.frameCount == arrivedAt) return;
+			Texture2D picture = Picture;
+			if (picture != null) { frame = picture.GetPixels(); frameWidth = picture.width; frameHeight = picture.height; arrivedAt = Time.frameCount; }
 		}
 
 		public Color[] GetPixels()
