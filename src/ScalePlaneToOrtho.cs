@@ -22,17 +22,17 @@ public class ScalePlaneToOrtho : MonoBehaviour
 				// Android Factor = 100000 / width, e.g. 1080 x 1920 gives about 92.6 and x = 100 *
 				// width / height ≈ 56.25. The negative y flips the plane.
 				float cameraScreenSize = (OrthoCam.orthographicSize * 2.0f);
-				float cameraScreenWidth = cameraScreenSize * (float)Screen.width / (float)Screen.height;
-				float SwipeSpeedFactor = (float)Screen.height / (float)Screen.width;
+				float cameraScreenWidth = cameraScreenSize * Screen.width / Screen.height;
+				float SwipeSpeedFactor = (float)Screen.height / Screen.width;
 				Factor = (100/(cameraScreenWidth / 10 * SwipeSpeedFactor));
 				transform.localScale = new Vector3 (cameraScreenWidth / 10 * Factor,-1/Factor,cameraScreenWidth / 10 * Factor);
 			}
 			else
 			{
 				// Here Factor = 1000 / width, so x = width / (2 * height) and z = width / 2000.
-				float TouchSwipeSpeedFactor = (float)Screen.height / (float)Screen.width;
+				float TouchSwipeSpeedFactor = (float)Screen.height / Screen.width;
 				float cameraScreenSize = (OrthoCam.orthographicSize * 2.0f);
-				float cameraScreenWidth = cameraScreenSize * (float)Screen.width / (float)Screen.height;
+				float cameraScreenWidth = cameraScreenSize * Screen.width / Screen.height;
 				Factor = 1/(cameraScreenWidth / 10 * TouchSwipeSpeedFactor);
 				transform.localScale = new Vector3 (cameraScreenWidth / 20 * Factor,1,1/Factor/2);
 			}
@@ -44,16 +44,16 @@ public class ScalePlaneToOrtho : MonoBehaviour
 				// Factor = 1000 / width, so x equals the screen aspect (1080 x 1920 gives 0.5625)
 				// and z = width / 1000.
 				float cameraScreenSize = (OrthoCam.orthographicSize * 2.0f);
-				float cameraScreenWidth = cameraScreenSize * (float)Screen.width / (float)Screen.height;
-				float SwipeSpeedFactor = (float)Screen.height / (float)Screen.width;
+				float cameraScreenWidth = cameraScreenSize * Screen.width / Screen.height;
+				float SwipeSpeedFactor = (float)Screen.height / Screen.width;
 				Factor = (1/(cameraScreenWidth / 10 * SwipeSpeedFactor));
 				transform.localScale = new Vector3 (cameraScreenWidth / 10 * Factor,-1,1/Factor);
 			}
 			else
 			{
-				float TouchSwipeSpeedFactor = (float)Screen.height / (float)Screen.width;
+				float TouchSwipeSpeedFactor = (float)Screen.height / Screen.width;
 				float cameraScreenSize = (OrthoCam.orthographicSize * 2.0f);
-				float cameraScreenWidth = cameraScreenSize * (float)Screen.width / (float)Screen.height;
+				float cameraScreenWidth = cameraScreenSize * Screen.width / Screen.height;
 				Factor = 1/(cameraScreenWidth / 10 * TouchSwipeSpeedFactor);
 				transform.localScale = new Vector3 (cameraScreenWidth / 20 * Factor,1,1/Factor/2);
 			}

@@ -14,10 +14,10 @@ public class ScaleToFit : MonoBehaviour {
 		calcWidth = Screen.width;
 		
 		//Aspectratio (Eignungsgrad)Berechnung vom eingestellten Format
-		float aspect = (float)calcWidth/(float)calcHeight;
+		float aspect = (float)calcWidth/calcHeight;
 		
 		//Aspectratio vom derzeit genutzen Bildschirm
-		float targetaspect = (float)Screen.width / (float)Screen.height;
+		float targetaspect = (float)Screen.width / Screen.height;
 		
 		float scalerX = gameObject.transform.localScale.x/aspect*targetaspect;
 		float scalerZ = gameObject.transform.localScale.z/aspect*targetaspect;

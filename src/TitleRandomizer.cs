@@ -65,234 +65,234 @@ public class TitleRandomizer : MonoBehaviour {
 		// weight; the other keeps whatever weight an earlier pass gave it. Weights are whole
 		// numbers from 0 to 69, because the upper bound is excluded.
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (0, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (0, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (1, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (1, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (2, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (2, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (3, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (3, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (4, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (4, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (5, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (5, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (6, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (6, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (7, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (7, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (8, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (8, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (9, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (9, Random.Range(0, 70));
 		}
 
 		// This shape has no partner. Its weight changes on only 49% of passes and otherwise stays
 		// as it was.
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (10, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (10, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (11, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (11, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (12, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (12, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (13, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (13, Random.Range(0, 70));
 		}else{
 			// This pair is 13 and 15, not consecutive indices, so shape 14 is never changed here.
-			CharacterMorpher.SetBlendShapeWeight (15, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (15, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (16, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (16, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (17, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (17, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (18, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (18, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (19, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (19, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (20, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (20, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (21, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (21, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (22, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (22, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (23, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (23, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (24, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (24, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (25, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (25, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (26, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (26, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (27, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (27, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (28, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (28, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (29, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (29, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (30, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (30, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (31, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (31, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (32, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (32, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (33, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (33, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (34, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (34, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (35, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (35, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (36, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (36, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (37, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (37, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (38, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (38, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (39, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (39, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (40, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (40, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (41, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (41, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (42, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (42, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (43, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (43, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (44, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (44, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (45, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (45, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (46, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (46, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (47, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (47, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (48, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (48, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (49, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (49, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (50, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (50, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (51, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (51, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (52, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (52, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (53, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (53, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (54, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (54, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (55, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (55, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (56, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (56, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (57, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (57, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (58, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (58, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (59, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (59, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (60, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (60, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (61, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (61, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (62, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (62, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (63, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (63, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (64, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (64, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (65, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (65, Random.Range(0, 70));
 		}
 
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (66, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (66, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (67, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (67, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (68, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (68, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (69, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (69, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (70, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (70, Random.Range(0, 70));
 		}else{
 			// Pairs from here on also skip indices: 70/72 and 73/75, so 71 and 74 are never set.
-			CharacterMorpher.SetBlendShapeWeight (72, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (72, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (73, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (73, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (75, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (75, Random.Range(0, 70));
 		}
 
 		if(Random.Range(0, 100) > 50) {
-			CharacterMorpher.SetBlendShapeWeight (76, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (76, Random.Range(0, 70));
 		}else{
-			CharacterMorpher.SetBlendShapeWeight (77, (float)Random.Range(0, 70));
+			CharacterMorpher.SetBlendShapeWeight (77, Random.Range(0, 70));
 		}
 	}
 
