@@ -517,7 +517,7 @@ public float[] CurrentColorValues;
             	OrbitScript.enabled = true;
             }
 			else{
-			 CameraObject.transform.position = new Vector3(JIBGiftPosition.transform.position.x, JIBGiftPosition.transform.position.y, JIBGiftPosition.transform.position.z); 
+			 CameraObject.transform.position = JIBGiftPosition.transform.position;
 			 CameraObject.transform.eulerAngles = JIBGiftPosition.transform.eulerAngles;
 			}
 			
@@ -553,7 +553,7 @@ public float[] CurrentColorValues;
 	            OrbitScript.enabled = false;
 	                // The camera is moved back to the edit position every frame while editing, so
 	                // any orbit movement is undone as soon as orbit mode ends.
-	                CameraObject.transform.position = new Vector3(EditCamPosition.transform.position.x, EditCamPosition.transform.position.y, EditCamPosition.transform.position.z); 
+	                CameraObject.transform.position = EditCamPosition.transform.position;
 	        	
 	        CameraObject.transform.rotation = Quaternion.Euler (EditCamPosition.transform.eulerAngles.x, EditCamPosition.transform.eulerAngles.y,EditCamPosition.transform.eulerAngles.z);
 		    }
@@ -1790,7 +1790,7 @@ public float[] CurrentColorValues;
             	OrbitScript.enabled = true;
             }
 			else{
-			 CameraObject.transform.position = new Vector3(JIBGiftPosition.transform.position.x, JIBGiftPosition.transform.position.y, JIBGiftPosition.transform.position.z); 
+			 CameraObject.transform.position = JIBGiftPosition.transform.position;
 			 CameraObject.transform.eulerAngles = JIBGiftPosition.transform.eulerAngles;
 			}
 			

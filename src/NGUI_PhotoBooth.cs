@@ -136,7 +136,6 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 			if (Application.platform == RuntimePlatform.Android) {
 				if(_ct != ConnectType.FrontFacing){
 					Matrix4x4 s_mtx = GUI.matrix;
-					GUI.matrix =  s_mtx;
 					// Rotation and scale change GUI.matrix around pivotPoint. The matrix is saved
 					// before the draw and put back after it, so the mask below is drawn without
 					// the rotation.
@@ -150,7 +149,6 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 					if(ShowMask){GUI.DrawTexture(new Rect(Screen.width,(Screen.height/2)-(Screen.width/2),(Screen.width*-1),Screen.width), PlacingMask);}
 				}else{
 					Matrix4x4 s_mtx = GUI.matrix;
-					GUI.matrix =  s_mtx;
 					GUIUtility.RotateAroundPivot(rotAngle, pivotPoint );
 					GUIUtility.ScaleAroundPivot(GUIFeedBackScale, pivotPoint);
 					// A negative width mirrors the picture horizontally, which is how the front
@@ -166,7 +164,6 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 			}else{ //other platforms
 		if(Development){
 					Matrix4x4 s_mtx = GUI.matrix;
-					GUI.matrix =  s_mtx;
 					GUIUtility.RotateAroundPivot(rotAngle, pivotPoint );
 					GUIUtility.ScaleAroundPivot(GUIFeedBackScale, pivotPoint);
 					GUI.DrawTexture(new Rect(PivotXPosition,PivotYPosition, (Screen.width*-1)/(float)Aspect, Screen.width), finalImage);
@@ -177,7 +174,6 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 					if(ShowMask){GUI.DrawTexture(new Rect(Screen.width,(Screen.height/2)-(Screen.width/2),(Screen.width*-1),Screen.width), PlacingMask);}
 				}else{
 					Matrix4x4 s_mtx = GUI.matrix;
-					GUI.matrix =  s_mtx;
 					GUIUtility.RotateAroundPivot(rotAngle, pivotPoint );
 					GUI.DrawTexture(new Rect(PivotXPosition,PivotYPosition, (Screen.width*-1), Screen.width/(float)Aspect), finalImage);
 					GUI.matrix = s_mtx;
@@ -296,13 +292,12 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 		}
 
 
-		float updateRate = streamUpdateNum; // stream rate
 		//control the update times on stream [for framerate control]
 		if(Time.time > s_updateRate){ // rate at which to update stream
 			// Schedules the next stream frame 1/streamUpdateNum seconds ahead, so the default 1.5
 			// sends about one PNG every 0.67 s. A value of zero divides to infinity and no further
 			// frame is sent.
-			s_updateRate = Time.time + 1.0 / updateRate; // update time next time
+			s_updateRate = Time.time + 1.0 / streamUpdateNum; // update time next time
 			if(webcam_stream_on){
 				
 				stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height);

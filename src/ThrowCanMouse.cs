@@ -38,8 +38,7 @@ public class ThrowCanMouse : MonoBehaviour {
 	}
 
 	void DoInputMouse() {
-		Vector3 p;
-		Vector2 p2;
+		Vector3 pos;
 		float mx = 0;
 		float my = 0;
 		bool isCan = false;
@@ -48,10 +47,10 @@ public class ThrowCanMouse : MonoBehaviour {
 			my = Input.mousePosition.y;
 			if (touchSensitiveArea.Contains(new Vector2(mx, my))) { // Start dragging
 				pointA = new Vector2(mx, my);
-				p = Camera.main.ScreenToWorldPoint(new Vector3(pointA.x, pointA.y, Camera.main.nearClipPlane));
+				pos = Camera.main.ScreenToWorldPoint(new Vector3(pointA.x, pointA.y, Camera.main.nearClipPlane));
 				// Instantiate a can
-				Vector3 pw = new Vector3(p.x + OffsetX, p.y - OffestY, Z);
-				can = (GameObject)Instantiate(CanGO, pw, Quaternion.identity);
+				Vector3 spawnPosition = new Vector3(pos.x + OffsetX, pos.y - OffestY, Z);
+				can = (GameObject)Instantiate(CanGO, spawnPosition, Quaternion.identity);
 				rb = can.GetComponent<Rigidbody>();
 				// Kinematic while dragged so the can follows the pointer instead of physics.
 				rb.isKinematic = true;
@@ -66,10 +65,9 @@ public class ThrowCanMouse : MonoBehaviour {
 		if (isDragging){
 			mx = Input.mousePosition.x;
 			my = Input.mousePosition.y;
-			p2 = new Vector2(mx, my);
-			p = Camera.main.ScreenToWorldPoint(new Vector3(p2.x, p2.y, Camera.main.nearClipPlane));
+			pos = Camera.main.ScreenToWorldPoint(new Vector3(mx, my, Camera.main.nearClipPlane));
 			// Move the can, offset in world units as at its spawn
-			can.transform.position = new Vector3(p.x + OffsetX, p.y - OffestY, Z);
+			can.transform.position = new Vector3(pos.x + OffsetX, pos.y - OffestY, Z);
 			if (touchSensitiveArea.Contains(new Vector2(mx, my))){ // Still inside the touch area
 				isCan = true;
 			}else {
@@ -81,7 +79,7 @@ public class ThrowCanMouse : MonoBehaviour {
 			mx = Input.mousePosition.x;
 			my = Input.mousePosition.y;
 			Vector2 pointB = new Vector2(mx, my);
-			Vector2 p3 = pointB - pointA; 
+			Vector2 direction = pointB - pointA; 
 			rb.isKinematic = false;
 			rb.useGravity = true;
 			rb.AddTorque(Random.Range(-1000, 1000), Random.Range(-1000, 1000), Random.Range(-1000, 1000));
@@ -89,7 +87,7 @@ public class ThrowCanMouse : MonoBehaviour {
 			// 200-pixel upward drag with Force 5 adds 1000 on y.
 			Vector3 forceToAdd = new Vector3(0.0f, 0.0f, 100 * Force); 
 			can.GetComponent<Rigidbody>().AddForce(forceToAdd);
-			can.GetComponent<Rigidbody>().AddForce(p3 * Force);
+			can.GetComponent<Rigidbody>().AddForce(direction * Force);
 			isDragging = false;
 			can = null;
 		}
