@@ -17,17 +17,17 @@ public class AutoDestroyFromScreen : MonoBehaviour {
 	void Update () {
 		if (Enabled){
 			// Destroy bullets if out of view
-			Vector3 worldPosition = Camera.main.WorldToScreenPoint(this.gameObject.transform.position);
+			Vector3 screenPosition = Camera.main.WorldToScreenPoint(this.gameObject.transform.position);
 			// Destroys only after the object has been on screen once, so objects spawned outside
 			// the view survive until they enter it.
 			if (isInside){
-				if (!screenRect.Contains(worldPosition)){
+				if (!screenRect.Contains(screenPosition)){
 					if (destroyInmediate)
 						Destroy(this.gameObject);
 					else
 						Destroy(this.gameObject, destroyDelay);
 				}
-			}else if (screenRect.Contains(worldPosition)){
+			}else if (screenRect.Contains(screenPosition)){
 				isInside = true;
 			}
 		}

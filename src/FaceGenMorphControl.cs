@@ -63,7 +63,7 @@ public GameObject NonOrbitControls;
 
 
 private string Filename = "TalkingWrapPreset";
-private string Filending = ".txt";
+private string FileEnding = ".txt";
 
 public bool[] Mode;
 public List<float> SliderValues;
@@ -118,8 +118,8 @@ public GameObject ShareButton;
 		
 		// Hidden objects start visible, which matches the non-orbit state. Update hides them again
 		// whenever orbit mode is on.
-		foreach(GameObject i in HidedObjects){
-			i.SetActive(true);
+		foreach(GameObject hide in HidedObjects){
+			hide.SetActive(true);
 		}
 		
 		OrbitModeControls.SetActive(false);
@@ -266,10 +266,10 @@ public GameObject ShareButton;
 	     private void DeleteFile()
      {
          //Check if the file exists
-         if (System.IO.File.Exists(Filepath + Filename + Filending))
+         if (System.IO.File.Exists(Filepath + Filename + FileEnding))
          {
              //The file exists, now delete it
-             System.IO.File.Delete(Filepath + Filename + Filending);
+             System.IO.File.Delete(Filepath + Filename + FileEnding);
              //Inform the user that the file was deleted
              print("File deleted!");
          }
@@ -283,14 +283,14 @@ public GameObject ShareButton;
      private void ShowFileInfo()
      {
          //Check if the file exists
-         if (System.IO.File.Exists(Filepath + Filename + Filending))
+         if (System.IO.File.Exists(Filepath + Filename + FileEnding))
          {
              print("File exists!");
              // Lists every file with the same extension in the folder, not only the preset file
              // checked above.
              System.IO.DirectoryInfo myFile = new System.IO.DirectoryInfo(Filepath);
              //Display some info about the files
-             foreach (System.IO.FileInfo fileInfo in myFile.GetFiles("*" + Filending))
+             foreach (System.IO.FileInfo fileInfo in myFile.GetFiles("*" + FileEnding))
              {
                  print(fileInfo.Name);
                  print(fileInfo.FullName);
@@ -314,11 +314,11 @@ public GameObject ShareButton;
      	// counter is not persisted here, so numbers whose file exists from an earlier session are
      	// skipped.
      	PresetCount ++;
-     	while (System.IO.File.Exists(Filepath + Filename + "_" + PresetCount + Filending)) { PresetCount ++; }
+     	while (System.IO.File.Exists(Filepath + Filename + "_" + PresetCount + FileEnding)) { PresetCount ++; }
      	
      	
               System.IO.StreamWriter sw =
-                 new System.IO.StreamWriter(Filepath + Filename + "_" + PresetCount + Filending);
+                 new System.IO.StreamWriter(Filepath + Filename + "_" + PresetCount + FileEnding);
 
 			// One slider value per line in ValueSlider order. A reader has to rely on that order
 			// to map lines back to sliders.
@@ -332,7 +332,7 @@ public GameObject ShareButton;
              sw.Close();
 
              //Check if the file exists
-             if (System.IO.File.Exists(Filepath + Filename + "_" + PresetCount + Filending))
+             if (System.IO.File.Exists(Filepath + Filename + "_" + PresetCount + FileEnding))
              {
                  //The file exists, inform the user that it exists
                  print("File written!");

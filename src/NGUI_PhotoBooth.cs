@@ -28,7 +28,7 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 
 
 	// Image renderer for our current frame [incase you want to use it]
-	private Texture2D stream_FramHolder;
+	private Texture2D stream_FrameHolder;
 
 	// Image renderer for our current frame [incase you want to use it]
 	private Texture2D w_FrameHolder;
@@ -300,12 +300,12 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 			s_updateRate = Time.time + 1.0 / streamUpdateNum; // update time next time
 			if(webcam_stream_on){
 				
-				stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height);
-				stream_FramHolder.SetPixels(webcamTexture.GetPixels()); // update images from camera to preview bit
-				stream_FramHolder.Apply();//apply cam textures
+				stream_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
+				stream_FrameHolder.SetPixels(webcamTexture.GetPixels()); // update images from camera to preview bit
+				stream_FrameHolder.Apply();//apply cam textures
 				// Each sent frame is a full PNG of the camera image, sent to all other peers
 				// through the getStream RPC.
-				byte[] buff = stream_FramHolder.EncodeToPNG(); //load to memory
+				byte[] buff = stream_FrameHolder.EncodeToPNG(); //load to memory
 				GetComponent<NetworkView>().RPC("getStream",RPCMode.Others,buff); // send via RPC to peers
 				print ("sending stream");
 				
@@ -416,7 +416,7 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 		// before each copy.
 		stream = new Texture2D(32,32);
 		w_FrameHolder = new Texture2D(32, 32);
-		stream_FramHolder = new Texture2D(32, 32);
+		stream_FrameHolder = new Texture2D(32, 32);
 		
 		//Mobile keeps its rotation
 		if (Application.platform != RuntimePlatform.Android){
@@ -436,8 +436,8 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 				webcamTexture.Play();//play webcam
 				w_FrameHolder.Resize(webcamTexture.width, webcamTexture.height); // set preview window texture to the same size as camera
 				w_FrameHolder.Apply();//apply cam textures
-				stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height); // set preview window texture to the same size as camera
-				stream_FramHolder.Apply();//apply cam textures
+				stream_FrameHolder.Resize(webcamTexture.width, webcamTexture.height); // set preview window texture to the same size as camera
+				stream_FrameHolder.Apply();//apply cam textures
 				break;//only the first front-facing camera is started
 			}
 		}
@@ -464,7 +464,7 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 		
 		stream = new Texture2D(32,32);
 		w_FrameHolder = new Texture2D(32, 32);
-		stream_FramHolder = new Texture2D(32, 32);
+		stream_FrameHolder = new Texture2D(32, 32);
 		
 		_ct = ConnectType.BackFacing;
 		
@@ -479,8 +479,8 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 				webcamTexture.Play();//play webcam
 				w_FrameHolder.Resize(webcamTexture.width, webcamTexture.height); // set preview window texture to the same size as camera
 				w_FrameHolder.Apply();//apply cam textures
-				stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height); // set preview window texture to the same size as camera
-				stream_FramHolder.Apply();//apply cam textures
+				stream_FrameHolder.Resize(webcamTexture.width, webcamTexture.height); // set preview window texture to the same size as camera
+				stream_FrameHolder.Apply();//apply cam textures
 				break;//only the first rear camera is started
 				
 				
@@ -512,12 +512,12 @@ public class NGUI_PhotoBooth : MonoBehaviour {
 	}
 	
 	//get stream of incoming media as texture2d for composiition/display
-	[RPC] private void getStream(byte[] bytes2)
+	[RPC] private void getStream(byte[] bytes)
 	{
 		// LoadImage resizes the stream texture to fit the incoming PNG, so the 32x32 starting size
 		// does not limit received frames. A frame can arrive before the camera routine made it.
 		if(stream == null){ stream = new Texture2D(32,32); }
-		stream.LoadImage(bytes2); // load bytes[] into texture2d target
+		stream.LoadImage(bytes); // load bytes[] into texture2d target
 		stream_receiver = stream; // change stream into render texture
 	}
 	

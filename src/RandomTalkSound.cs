@@ -306,50 +306,50 @@ public class RandomTalkSound : MonoBehaviour
 			{
 				// Random.Range with int bounds excludes the upper bound: with 5 clips (amount 5)
 				// indexes 0 to 4 are drawn. With one clip (amount 1) it returns 0.
-				var myType = Random.Range(0,JokeAmount);
+				var clipIndex = Random.Range(0,JokeAmount);
 				if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 				{
-					CharacterAudio.GetComponent<AudioSource>().clip = JokeVoice[myType];
+					CharacterAudio.GetComponent<AudioSource>().clip = JokeVoice[clipIndex];
 					CharacterAudio.GetComponent<AudioSource>().Play();
 					stopTalkingScript = true;
 				}
 			}
 			if(Type == "Happy")
 			{
-				var myType = Random.Range(0,HappyAmount);
+				var clipIndex = Random.Range(0,HappyAmount);
 				if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 				{
-					CharacterAudio.GetComponent<AudioSource>().clip = HappyVoice[myType];
+					CharacterAudio.GetComponent<AudioSource>().clip = HappyVoice[clipIndex];
 					CharacterAudio.GetComponent<AudioSource>().Play();
 					stopTalkingScript = true;
 				}
 			}
 			if(Type == "Neutral")
 			{
-				var myType = Random.Range(0,NeutralAmount);
+				var clipIndex = Random.Range(0,NeutralAmount);
 				if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 				{
-					CharacterAudio.GetComponent<AudioSource>().clip = NeutralVoice[myType];
+					CharacterAudio.GetComponent<AudioSource>().clip = NeutralVoice[clipIndex];
 					CharacterAudio.GetComponent<AudioSource>().Play();
 					stopTalkingScript = true;
 				}
 			}
 			if(Type == "Angry")
 			{
-				var myType = Random.Range(0,AngryAmount);
+				var clipIndex = Random.Range(0,AngryAmount);
 				if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 				{
-					CharacterAudio.GetComponent<AudioSource>().clip = AngryVoice[myType];
+					CharacterAudio.GetComponent<AudioSource>().clip = AngryVoice[clipIndex];
 					CharacterAudio.GetComponent<AudioSource>().Play();
 					stopTalkingScript = true;
 				}
 			}
 			if(Type == "Sad")
 			{
-				var myType = Random.Range(0,SadAmount);
+				var clipIndex = Random.Range(0,SadAmount);
 				if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 				{
-					CharacterAudio.GetComponent<AudioSource>().clip = SadVoice[myType];
+					CharacterAudio.GetComponent<AudioSource>().clip = SadVoice[clipIndex];
 					CharacterAudio.GetComponent<AudioSource>().Play();
 					stopTalkingScript = true;
 				}
@@ -360,50 +360,50 @@ public class RandomTalkSound : MonoBehaviour
 			{
 				if(Type == "Joke")
 				{
-					var myType = Random.Range(0,JokeEnglishAmount);
+					var clipIndex = Random.Range(0,JokeEnglishAmount);
 					if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 					{
-						CharacterAudio.GetComponent<AudioSource>().clip = JokeVoiceEnglish[myType];
+						CharacterAudio.GetComponent<AudioSource>().clip = JokeVoiceEnglish[clipIndex];
 						CharacterAudio.GetComponent<AudioSource>().Play();
 						stopTalkingScript = true;
 					}
 				}
 				if(Type == "Happy")
 				{
-					var myType = Random.Range(0,HappyEnglishAmount);
+					var clipIndex = Random.Range(0,HappyEnglishAmount);
 					if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 					{
-						CharacterAudio.GetComponent<AudioSource>().clip = HappyVoiceEnglish[myType];
+						CharacterAudio.GetComponent<AudioSource>().clip = HappyVoiceEnglish[clipIndex];
 						CharacterAudio.GetComponent<AudioSource>().Play();
 						stopTalkingScript = true;
 					}
 				}
 				if(Type == "Neutral")
 				{
-					var myType = Random.Range(0,NeutralEnglishAmount);
+					var clipIndex = Random.Range(0,NeutralEnglishAmount);
 					if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 					{
-						CharacterAudio.GetComponent<AudioSource>().clip = NeutralVoiceEnglish[myType];
+						CharacterAudio.GetComponent<AudioSource>().clip = NeutralVoiceEnglish[clipIndex];
 						CharacterAudio.GetComponent<AudioSource>().Play();
 						stopTalkingScript = true;
 					}
 				}
 				if(Type == "Angry")
 				{
-					var myType = Random.Range(0,AngryEnglishAmount);
+					var clipIndex = Random.Range(0,AngryEnglishAmount);
 					if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 					{
-						CharacterAudio.GetComponent<AudioSource>().clip = AngryVoiceEnglish[myType];
+						CharacterAudio.GetComponent<AudioSource>().clip = AngryVoiceEnglish[clipIndex];
 						CharacterAudio.GetComponent<AudioSource>().Play();
 						stopTalkingScript = true;
 					}
 				}
 				if(Type == "Sad")
 				{
-					var myType = Random.Range(0,SadEnglishAmount);
+					var clipIndex = Random.Range(0,SadEnglishAmount);
 					if(CharacterAudio.GetComponent<AudioSource>().clip == null || CharacterAudio.GetComponent<AudioSource>().isPlaying == false)
 					{
-						CharacterAudio.GetComponent<AudioSource>().clip = SadVoiceEnglish[myType];
+						CharacterAudio.GetComponent<AudioSource>().clip = SadVoiceEnglish[clipIndex];
 						CharacterAudio.GetComponent<AudioSource>().Play();
 						stopTalkingScript = true;
 					}

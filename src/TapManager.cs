@@ -27,8 +27,8 @@ public class TapManager : MonoBehaviour {
 	{
 		
 		// Layer 11 gives mask 2048 and layer 13 gives mask 8192.
-		int ballJackMask = 1 <<11;
-		int ballJackMask2 = 1 <<13;
+		int ballMask = 1 <<11;
+		int jackMask = 1 <<13;
 		
 		//tap screen on ios / android
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
@@ -42,13 +42,13 @@ public class TapManager : MonoBehaviour {
 				{
 					Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 					
-					if(Physics.SphereCast(ray,1,out hit, 300f, ballJackMask))
+					if(Physics.SphereCast(ray,1,out hit, 300f, ballMask))
 					{
 
 							Vector3 up = new Vector3(0, 0, 1700);
 							// A layer 11 object without a Rigidbody leaves this null.
-							Rigidbody thorow = hit.collider.GetComponent<Rigidbody>();
-							thorow.AddForce(up);
+							Rigidbody rb = hit.collider.GetComponent<Rigidbody>();
+							rb.AddForce(up);
 							Instantiate(Tapeffect, hit.transform.position, Camera.main.transform.rotation);
 						
 							SFXAudioHolder.PlayOneShot(BounceSound);
@@ -57,7 +57,7 @@ public class TapManager : MonoBehaviour {
 					}
 					// This is a separate cast, so one tap can push a ball and unshrink the jack
 					// together.
-					if (Physics.SphereCast(ray,1,out hit, 300f, ballJackMask2))
+					if (Physics.SphereCast(ray,1,out hit, 300f, jackMask))
 					{
 						JIBControl.ScaleSmall = false;
 					}
@@ -74,18 +74,18 @@ public class TapManager : MonoBehaviour {
 			{
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				
-				if(Physics.SphereCast(ray,1,out hit, 300f, ballJackMask))
+				if(Physics.SphereCast(ray,1,out hit, 300f, ballMask))
 				{
 
 						Vector3 up = new Vector3(0, 0, 1700);
-						Rigidbody thorow = hit.collider.GetComponent<Rigidbody>();
-						thorow.AddForce(up);
+						Rigidbody rb = hit.collider.GetComponent<Rigidbody>();
+						rb.AddForce(up);
 						Instantiate(Tapeffect, hit.transform.position, Camera.main.transform.rotation);
 						
 						//play a hit sound
 						SFXAudioHolder.PlayOneShot(BounceSound);
 				}
-				if (Physics.SphereCast(ray,1,out hit, 300f, ballJackMask2))
+				if (Physics.SphereCast(ray,1,out hit, 300f, jackMask))
 				{
 					JIBControl.ScaleSmall = false;
 				}

@@ -134,8 +134,8 @@ public class ThrowCanTouch : MonoBehaviour
 				rb.AddTorque(Random.Range(-1000,1000) , Random.Range(-1000,1000), Random.Range(-1000,1000));
 				// Constant push along world z so the can always travels into the scene, whatever
 				// the drag length.
-				Vector3 direction2 = new Vector3 (0, 0, 50 * Force);
-				can.GetComponent<Rigidbody> ().AddForce (direction2);
+				Vector3 forwardForce = new Vector3 (0, 0, 50 * Force);
+				can.GetComponent<Rigidbody> ().AddForce (forwardForce);
 
 
 					// The drag force is applied a second time, so the effective drag impulse is

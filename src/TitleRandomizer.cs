@@ -29,7 +29,7 @@ public class TitleRandomizer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Randmizes the character faces
+	/// Randomizes the character faces
 	/// </summary>
 	public IEnumerator DoRandomize () {
 		// The float overload includes both bounds. With both left at 0, there is no real pause
@@ -57,7 +57,7 @@ public class TitleRandomizer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Randmizes the character faces
+	/// Randomizes the character faces
 	/// </summary>
 	public void Randomize () {
 		// Random.Range(0, 100) yields 0 to 99, and only 51 to 99 pass. The first shape of each

@@ -19,7 +19,7 @@ public class WebcamManager : MonoBehaviour{
 	
 	
 	WebCamTexture webcamTexture;
-	Texture2D stream_FramHolder;
+	Texture2D stream_FrameHolder;
 	Texture2D w_FrameHolder;
 
 	Texture2D stream;
@@ -49,7 +49,7 @@ public class WebcamManager : MonoBehaviour{
 		// and LoadImage resizes stream to each received image.
 		stream = new Texture2D(32,32);
 		w_FrameHolder = new Texture2D(32,32);
-		stream_FramHolder = new Texture2D(32,32);
+		stream_FrameHolder = new Texture2D(32,32);
 
 		//Connects to webcam on start - Automatically connects to first webcame detected.
 		//Driver for webcams should be installed
@@ -64,8 +64,8 @@ public class WebcamManager : MonoBehaviour{
 					
 					w_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
 					w_FrameHolder.Apply();
-					stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height);
-					stream_FramHolder.Apply();
+					stream_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
+					stream_FrameHolder.Apply();
 					break;
 
 				case ConnectType.FrontFacing :
@@ -81,8 +81,8 @@ public class WebcamManager : MonoBehaviour{
 							
 							w_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
 							w_FrameHolder.Apply();
-							stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height);
-							stream_FramHolder.Apply();
+							stream_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
+							stream_FrameHolder.Apply();
 							// This break leaves only the for loop; the break after the loop leaves
 							// the switch.
 							break;
@@ -101,8 +101,8 @@ public class WebcamManager : MonoBehaviour{
 							
 							w_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
 							w_FrameHolder.Apply();
-							stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height);
-							stream_FramHolder.Apply();
+							stream_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
+							stream_FrameHolder.Apply();
 							break;
 						}
 					}		
@@ -135,12 +135,12 @@ public class WebcamManager : MonoBehaviour{
 			// when not streaming.
 			s_updateRate = Time.time + 1/(streamUpdateNum);
 			if(webcam_stream_on){
-				stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height);
-				stream_FramHolder.SetPixels(webcamTexture.GetPixels());
-				stream_FramHolder.Apply();
+				stream_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
+				stream_FrameHolder.SetPixels(webcamTexture.GetPixels());
+				stream_FrameHolder.Apply();
 				 // Each frame goes as a PNG to all other peers through this object's NetworkView,
 				 // which must be present.
-				 byte[] bytes = stream_FramHolder.EncodeToPNG();
+				 byte[] bytes = stream_FrameHolder.EncodeToPNG();
 				GetComponent<NetworkView>().RPC ("getStream",RPCMode.Others, bytes);
 				Debug.Log("sending stream");
 			}
@@ -162,7 +162,7 @@ public class WebcamManager : MonoBehaviour{
 	
 	//Window to display streamed webcam
 	//only two buttons.
-	void DoMyWindow_stream(int windowID8) {
+	void DoMyWindow_stream(int windowID) {
 		GUILayout.BeginVertical();		
 		GUILayout.Label ("Streaming Webcam");
 		GUILayout.Space (8f);	
@@ -258,8 +258,8 @@ public class WebcamManager : MonoBehaviour{
 					
 					w_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
 					w_FrameHolder.Apply();
-					stream_FramHolder.Resize(webcamTexture.width, webcamTexture.height);
-					stream_FramHolder.Apply();
+					stream_FrameHolder.Resize(webcamTexture.width, webcamTexture.height);
+					stream_FrameHolder.Apply();
 					
 				}
 			}
@@ -278,20 +278,20 @@ public class WebcamManager : MonoBehaviour{
 	//Turns on/off streaming button from other views
 	//With RPC
 	[RPC]
-	void switchStream(bool a){
-		incoming_stream = a;
+	void switchStream(bool isOn){
+		incoming_stream = isOn;
 	}
 	
 	//Turns off streaming from other views
 	[RPC]
-	void stop_sender(bool a){
-		webcam_stream_on = a;
+	void stop_sender(bool isOn){
+		webcam_stream_on = isOn;
 	}	
 	//Receives webcam stream from other users
 	[RPC]
-	void getStream(byte[] bytes2){
+	void getStream(byte[] bytes){
 		// The same texture is reused for every received frame.
-		stream.LoadImage(bytes2);
+		stream.LoadImage(bytes);
 		stream_receiver = stream;
 	}
 	
