@@ -46,19 +46,17 @@ public class WebcamTextureStreamOnlyManager : MonoBehaviour {
 						continue;
 					}
 					
-					WebCamTexture tmpDevice = new WebCamTexture(w.selectedWebcamName, w.requestedWidth , w.requestedHeight, w.webcamFPS);
-					
-					_devices.Add(tmpDevice);
+					_devices.Add(new WebCamTexture(w.selectedWebcamName, w.requestedWidth , w.requestedHeight, w.webcamFPS));
 					
 					break;
 
 				case ConnectType.FrontFacing :
-					bool exist = false;
+					bool frontExists = false;
 					for (int i = 0; i < WebCamTexture.devices.Length; i++)
 					{
 						if (WebCamTexture.devices[i].isFrontFacing)
 						{
-							exist = true;
+							frontExists = true;
 							w.selectedWebcamName = WebCamTexture.devices[i].name;
 
 							//Check if same webcam name exists
@@ -66,12 +64,11 @@ public class WebcamTextureStreamOnlyManager : MonoBehaviour {
 								break;
 							}
 
-							tmpDevice = new WebCamTexture(w.selectedWebcamName, w.requestedWidth , w.requestedHeight, w.webcamFPS);
-							_devices.Add(tmpDevice);
+							_devices.Add(new WebCamTexture(w.selectedWebcamName, w.requestedWidth , w.requestedHeight, w.webcamFPS));
 							break;
 						}
 					}
-					if(!exist){
+					if(!frontExists){
 						// Removal waits until after the loop because a List cannot change while
 						// foreach iterates it.
 						gameObjectsToDelete.Add(obj);
@@ -79,12 +76,12 @@ public class WebcamTextureStreamOnlyManager : MonoBehaviour {
 					break;
 					
 				case ConnectType.BackFacing : 
-					bool exist2 = false;
+					bool backExists = false;
 					for (int i = 0; i < WebCamTexture.devices.Length; i++) 
 					{
 						if (!WebCamTexture.devices[i].isFrontFacing)
 						{
-							exist2= true;
+							backExists= true;
 							w.selectedWebcamName = WebCamTexture.devices[i].name;
 
 							//Check if same webcam name exists
@@ -92,12 +89,11 @@ public class WebcamTextureStreamOnlyManager : MonoBehaviour {
 								break;
 							}
 
-							tmpDevice = new WebCamTexture(w.selectedWebcamName, w.requestedWidth , w.requestedHeight, w.webcamFPS);
-							_devices.Add(tmpDevice);
+							_devices.Add(new WebCamTexture(w.selectedWebcamName, w.requestedWidth , w.requestedHeight, w.webcamFPS));
 							break;
 						}
 					}		
-					if(!exist2){
+					if(!backExists){
 						gameObjectsToDelete.Add(obj);
 					}
 				break;
